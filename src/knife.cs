@@ -129,7 +129,6 @@ public class knife : MonoBehaviour
             // hit stops a knife that is already stuck from scoring again or from ending the game.
             if (hit == false)
             {
-                EventsManager.knifeishit();
                 flying = false;
                 // Parenting to the fruit makes the knife spin along with it.
                 transform.parent = coll.transform;
@@ -143,6 +142,8 @@ public class knife : MonoBehaviour
                 GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                 GameManager.score++;
                 hit = true;
+                // Raised once the knife is stuck, so a level completion flings it off with the others.
+                EventsManager.knifeishit();
             }
 
         }
