@@ -347,7 +347,7 @@ namespace UnityEngine
         static void Frame()
         {
             time += dt;
-            foreach (var m in Scripts().Where(m => !m.started))
+            foreach (var m in Scripts().Where(m => !m.started && Alive(m)))
             {
                 m.started = true;
                 Call(m, "Start");
@@ -408,7 +408,7 @@ namespace UnityEngine
                 if (g.activeInHierarchy) foreach (var c in g.components) Sleep(c);
                 g.destroyed = true;
                 live.Remove(g);
-                invokes.RemoveAll(i => i.owner.gameObject == g);
+                invokes.RemoveAll(i => ReferenceEquals(i.owner.gameObject, g));
             }
             go.transform.parent?.children.Remove(go.transform);
         }

@@ -44,9 +44,9 @@ static void Command(string[] w)
             Engine.Play(Engine.dt);
             break;
         case "ad":
-            Advertisement.ready = w.Length > 1 && w[1] != "none";
-            if (Advertisement.ready && Enum.TryParse<ShowResult>(w[1], true, out var result)) Advertisement.result = result;
-            else if (Advertisement.ready) Console.WriteLine("ad needs finished, skipped, failed or none");
+            if (w.Length > 1 && w[1] == "none") Advertisement.ready = false;
+            else if (w.Length > 1 && Enum.TryParse<ShowResult>(w[1], true, out var result)) (Advertisement.ready, Advertisement.result) = (true, result);
+            else Console.WriteLine("ad needs finished, skipped, failed or none");
             break;
         case "prefs":
             Console.WriteLine($"saved: diamond {PlayerPrefs.GetInt("diamond")}, hiscore {PlayerPrefs.GetInt("hiscore")}, highestlevel {PlayerPrefs.GetInt("highestlevel")}");
