@@ -16,7 +16,10 @@ for (string line; (line = Console.ReadLine()) != null;)
 {
     var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0) continue;
+    var scene = Engine.scene;
     Command(words);
+    // A scene just loaded shows once its first frame has run.
+    if (Engine.scene != scene) Engine.Play(Engine.dt);
     Show();
 }
 // Unity saves PlayerPrefs when the application quits.
