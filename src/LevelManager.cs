@@ -70,7 +70,7 @@ public class LevelManager : MonoBehaviour
             knifeparent.transform.GetChild(i).gameObject.SetActive(true);
             knifeparent.transform.GetChild(i).GetComponent<Image>().color = Color.white;
         }
-        for (int i = GameManager.currentlevelgoal; i >= GameManager.levelgoal; i--)
+        for (int i = GameManager.currentlevelgoal - 1; i >= GameManager.levelgoal; i--)
         {
             knifeparent.transform.GetChild(i).GetComponent<Image>().color = Color.black;
         }

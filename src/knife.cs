@@ -169,7 +169,7 @@ public class knife : MonoBehaviour
         hitcollider.enabled = false;
         // Direction from the obstacle to the knife, so the bounce heads away from it.
         float angle = Mathf.Atan2(transform.position.y - angletogo.transform.position.y, transform.position.x - angletogo.transform.position.x);
-        angle += Random.Range(-40, 40);
+        angle += Random.Range(-40, 40) * Mathf.Deg2Rad;
         angle = angle * Mathf.Rad2Deg;
         Vector3 angleconverted = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
         GetComponent<Rigidbody2D>().AddForce(angleconverted * 200);

@@ -44,6 +44,9 @@ public class GameTests
     public void AThrowThatSticksScoresAndBringsANewKnife()
     {
         StartGame();
+        // Icons for just the stage's three knives: the darkening stays within them.
+        var icons = LevelManager.Instance.knifeparent.transform;
+        while (icons.childCount > 3) icons.GetChild(3).parent = null;
         Stick();
         Assert.Equal(("1", (2, 1)), (Text("Score"), Icons()));
         Assert.Single(On(IsKnife));
