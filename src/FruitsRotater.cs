@@ -85,7 +85,7 @@ public class FruitsRotater : MonoBehaviour {
         if (can)
         {
 
-            GameObject clone = Instantiate(hurdle, transform.position, Quaternion.identity) as GameObject;
+            GameObject clone = Instantiate(hurdle, transform.position, Quaternion.identity);
             clone.transform.rotation = Quaternion.Euler(0, 0, zRotation);
             clone.transform.parent = transform;
             // Hurdles and diamonds share this list, so each keeps 30 degrees from both kinds.
@@ -122,7 +122,7 @@ public class FruitsRotater : MonoBehaviour {
         if (can)
         {
    
-            GameObject clone = Instantiate(diamond, transform.position, Quaternion.identity) as GameObject;
+            GameObject clone = Instantiate(diamond, transform.position, Quaternion.identity);
             clone.transform.rotation = Quaternion.Euler(0, 0, zRotation);
             clone.transform.parent = transform;
             zrotation.Add(zRotation);

@@ -98,7 +98,7 @@ public class HurdleKnife : MonoBehaviour
         // Detaches the knife's parent from its own parent, so it no longer turns with the fruit.
         transform.parent.parent = null;
         float angle = Random.Range(0, 360);
-        angle = 57.29578f * angle;
+        angle = Mathf.Rad2Deg * angle;
         // Rotating the right vector about z gives a random direction in the 2D plane.
         Vector3 forceDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
 
