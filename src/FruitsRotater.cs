@@ -133,7 +133,7 @@ public class FruitsRotater : MonoBehaviour {
 
         }
     }
-    //its subscribing·the events for the objects
+    //its subscribing the events for the objects
     private void OnEnable() {
         EventsManager.OnTheKnifeHit += knifehit;
         EventsManager.OnTheGameOver += gameover;

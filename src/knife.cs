@@ -171,8 +171,8 @@ public class knife : MonoBehaviour
         float angle = Mathf.Atan2(transform.position.y - angletogo.transform.position.y, transform.position.x - angletogo.transform.position.x);
         angle += Random.Range(-40, 40) * Mathf.Deg2Rad;
         angle = angle * Mathf.Rad2Deg;
-        Vector3 angleconverted = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-        GetComponent<Rigidbody2D>().AddForce(angleconverted * 200);
+        Vector3 forceDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        GetComponent<Rigidbody2D>().AddForce(forceDirection * 200);
         GetComponent<Rigidbody2D>().AddTorque(Random.Range(-500, 500));
         // Unparenting stops the knife from following the fruit's rotation while it falls.
         transform.parent = null;
@@ -217,14 +217,14 @@ public class knife : MonoBehaviour
         float angle = Random.Range(0, 360);
         angle = angle * Mathf.Rad2Deg;
 
-        Vector3 angleconverted = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        Vector3 forceDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
 
         // Colliders are turned off so the flying knives cannot trigger a game over.
         GetComponent<Collider2D>().enabled = false;
         originalcollider.enabled = false;
         hitcollider.enabled = false;
         GetComponent<Rigidbody2D>().gravityScale = 2;
-        GetComponent<Rigidbody2D>().AddForce(angleconverted * 200);
+        GetComponent<Rigidbody2D>().AddForce(forceDirection * 200);
         GetComponent<Rigidbody2D>().AddTorque(Random.Range(-500, 500));
         transform.parent = null;
         Invoke("DestroythisObject", 3f);
