@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Plays the game through the start's scenes: one test a job, then the rules the jobs rest on.
+// Plays the game through the start's scenes: what a player does, then the rules underneath.
 public class GameTests
 {
     readonly StringWriter output = new StringWriter();
